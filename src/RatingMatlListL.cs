@@ -1,0 +1,17 @@
+using System.Data.Linq;
+using System.Data.Linq.Mapping;
+
+namespace WeltaVex {
+    [Table(Name = "RATING_MATL_LIST_L")]
+    public class RatingMatlListL {
+        [Column(Name = "RATING_CLASS_ID", IsPrimaryKey = true, CanBeNull = false)]
+        public int RatingClassID { get; private set; }
+
+        /// <summary>
+        /// This property reads RATING_MATL_LIST_ID despite its name; the mapping follows the Column
+        /// name, not the property.
+        /// </summary>
+        [Column(Name = "RATING_MATL_LIST_ID", CanBeNull = true)]
+        public int? RatingSystemID { get; private set; }
+    }
+}
