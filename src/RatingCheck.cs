@@ -300,10 +300,9 @@ namespace WeltaVex
                     pOut = GetMaxRatingPressureASME(matl, tDegC, ratingClass, classType);
                     return uomLib.ConvertPressure(pOut, MNUnits.UOMPressure.PSIG, uomPress);
                 case RatingSystem.EN:
-                    // EN tables are read from PressureBarg but converted from kg_cm2g.
                     tDegC = uomLib.ConvertTemperature(tIn, uomTemp, MNUnits.UOMTemperature.DegC);
                     pOut = GetMaxRatingPressureEN(matl, tDegC, ratingClass, classType);
-                    return uomLib.ConvertPressure(pOut, MNUnits.UOMPressure.kg_cm2g, uomPress);
+                    return uomLib.ConvertPressure(pOut, MNUnits.UOMPressure.BARG, uomPress);
                 case RatingSystem.MFG:
                     pOut = GetMaxRatingPressureMFG(ratingClass);
                     return uomLib.ConvertPressure(pOut, MNUnits.UOMPressure.PSIG, uomPress);
