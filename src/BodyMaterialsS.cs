@@ -10,11 +10,8 @@ namespace WeltaVex {
         [Column(Name = "MATERIAL_ID", IsPrimaryKey = true, CanBeNull = false)]
         public int MaterialID { get; private set; }
 
-        /// <summary>
-        /// Bound to RATING_MATL_LIST_ID, not to a rating system column.
-        /// </summary>
         [Column(Name = "RATING_MATL_LIST_ID", IsPrimaryKey = true, CanBeNull = false)]
-        public int RatingSystemID { get; private set; }
+        public int RatingMatlListID { get; private set; }
 
         [Column(Name = "MATERIAL_GROUP_ID", IsPrimaryKey = true, CanBeNull = false)]
         public int MaterialGroupID { get; private set; }

@@ -7,11 +7,7 @@ namespace WeltaVex {
         [Column(Name = "RATING_CLASS_ID", IsPrimaryKey = true, CanBeNull = false)]
         public int RatingClassID { get; private set; }
 
-        /// <summary>
-        /// This property reads RATING_MATL_LIST_ID despite its name; the mapping follows the Column
-        /// name, not the property.
-        /// </summary>
         [Column(Name = "RATING_MATL_LIST_ID", CanBeNull = true)]
-        public int? RatingSystemID { get; private set; }
+        public int? RatingMatlListID { get; private set; }
     }
 }
