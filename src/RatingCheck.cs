@@ -287,7 +287,7 @@ namespace WeltaVex
 
         public double GetMaxRatingPressure(int matl, MNUnits.UOMTemperature uomTemp, double tIn, int ratingClass, RatingClassType classType, MNUnits.UOMPressure uomPress)
         {
-            double tDegC, pOut;
+            double tTable, pOut;
 
             // Tables are stored in °F/psig for ASME and °C for EN, so tIn is converted to the
             // table's unit first. The result is then converted from the table's pressure unit to
@@ -296,12 +296,12 @@ namespace WeltaVex
             switch (GetRatingSystem(ratingClass))
             {
                 case RatingSystem.ASME:
-                    tDegC = uomLib.ConvertTemperature(tIn, uomTemp, MNUnits.UOMTemperature.DegF);
-                    pOut = GetMaxRatingPressureASME(matl, tDegC, ratingClass, classType);
+                    tTable = uomLib.ConvertTemperature(tIn, uomTemp, MNUnits.UOMTemperature.DegF);
+                    pOut = GetMaxRatingPressureASME(matl, tTable, ratingClass, classType);
                     return uomLib.ConvertPressure(pOut, MNUnits.UOMPressure.PSIG, uomPress);
                 case RatingSystem.EN:
-                    tDegC = uomLib.ConvertTemperature(tIn, uomTemp, MNUnits.UOMTemperature.DegC);
-                    pOut = GetMaxRatingPressureEN(matl, tDegC, ratingClass, classType);
+                    tTable = uomLib.ConvertTemperature(tIn, uomTemp, MNUnits.UOMTemperature.DegC);
+                    pOut = GetMaxRatingPressureEN(matl, tTable, ratingClass, classType);
                     return uomLib.ConvertPressure(pOut, MNUnits.UOMPressure.BARG, uomPress);
                 case RatingSystem.MFG:
                     pOut = GetMaxRatingPressureMFG(ratingClass);
