@@ -147,7 +147,7 @@ namespace WeltaVex
         {
             var rc = new List<int>();
             var v = (from r in _db.RatingM
-                     where (int)((RatingSystem)r.RatingSystemID) == (int)ratingSys
+                     where r.RatingSystemID == (int)ratingSys
                      orderby r.RatingValue
                      select new { r.RatingClassID });
             foreach (var o in v)
@@ -250,7 +250,7 @@ namespace WeltaVex
             }
 
             // Interpolation required
-            pOut = linearInterpolation(tIn, (double)t1, (double)t2, p1, p2);
+            pOut = linearInterpolation(tIn, t1, t2, p1, p2);
 
             return pOut;
         }
@@ -357,8 +357,8 @@ namespace WeltaVex
             }
             double pHigh = GetMaxRatingPressure(matl, uomTemp, tIn, ratingClass, classType, uomPress);
             double pLow = GetMaxRatingPressure(matl, uomTemp, tIn, classes[index-1], classType, uomPress);
-            double vHigh = (double)GetRatingClassValue(ratingClass);
-            double vLow = (double)GetRatingClassValue(classes[index-1]);
+            double vHigh = GetRatingClassValue(ratingClass);
+            double vLow = GetRatingClassValue(classes[index-1]);
             // The class value is interpolated against pressure, not temperature. Here pLow and
             // pHigh are the allowed pressures of the next lower class and of the minimum class
             // that holds pIn. Example: pLow=740, pHigh=1480, vLow=300, vHigh=600, pIn=1000 gives
