@@ -224,7 +224,6 @@ namespace WeltaVex
             // passed.
             int t1 = 0, t2 = 0;
             double p1 = 0.0, p2 = 0.0;
-            double pOut;
             foreach (PT i in l)
             {
                 // Rows below tIn keep moving the lower bracket. t2 is pulled up with t1 so the
@@ -250,9 +249,7 @@ namespace WeltaVex
             }
 
             // Interpolation required
-            pOut = linearInterpolation(tIn, t1, t2, p1, p2);
-
-            return pOut;
+            return linearInterpolation(tIn, t1, t2, p1, p2);
         }
 
         /// <summary>
